@@ -40,11 +40,11 @@ public class MainMenuScript : MonoBehaviour
     }
 
     /// <summary>
-    /// This doesn't set TutorialImageActive, so the next H press shows it again instead of hiding
-    /// it.
+    /// Also sets TutorialImageActive, so the next H press hides the image.
     /// </summary>
     public void BringUpTutorialImage()
     {
         TutorialImage.SetActive(true);
+        TutorialImageActive = true;
     }
 }

@@ -28,9 +28,8 @@ public class NPCScript : MonoBehaviour
             // used.
             while (!NotAssigned)
             {
-                // Exclusive bound with Length - 1 means only indices 0 to 3 are drawn, so
-                // CoffeeBag never appears.
-                int j = Random.Next(0, ItemsNoRep.Length - 1);
+                // The upper bound is exclusive, so any of the five items can be drawn.
+                int j = Random.Next(0, ItemsNoRep.Length);
                 if (!ItemsNoRep[j].Item2)
                 {
                     Items[i] = ItemsNoRep[j].Item1;
