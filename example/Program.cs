@@ -59,15 +59,15 @@ public static class Program
         switch (word[0])
         {
             case "hold":
-                Input.Hold(Enum.Parse<KeyCode>(word[1], true));
+                Input.Hold(Key(word[1]));
                 break;
             case "release":
-                Input.Release(Enum.Parse<KeyCode>(word[1], true));
+                Input.Release(Key(word[1]));
                 break;
             case "press":
-                Input.Hold(Enum.Parse<KeyCode>(word[1], true));
+                Input.Hold(Key(word[1]));
                 Frames(1);
-                Input.Release(Enum.Parse<KeyCode>(word[1], true));
+                Input.Release(Key(word[1]));
                 break;
             case "mouse":
                 MoveMouse(Number(word[1]), Number(word[2]));
@@ -98,6 +98,8 @@ public static class Program
                 break;
         }
     }
+
+    static KeyCode Key(string word) => Enum.Parse<KeyCode>(word, true);
 
     static float Number(string word) => float.Parse(word, CultureInfo.InvariantCulture);
 
