@@ -32,10 +32,10 @@ public class PlayerScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // When not controllable, sorting, velocity and animation all freeze, and the last velocity
-        // is kept.
+        // When not controllable, the player stops, and sorting and animation freeze.
         if (!Controllable)
         {
+            Rigidbody.velocity = Vector2.zero;
             return;
         }
         SpriteRenderer sprender = GetComponent<SpriteRenderer>();

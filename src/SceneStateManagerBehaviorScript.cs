@@ -48,13 +48,14 @@ public class SceneStateManagerBehaviorScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns the first match, so items sharing a name all map to the same status slot.
+    /// Returns the first match not yet scanned, so items sharing a name each set their own status
+    /// slot.
     /// </summary>
     private int FindItemIndexInStringList(string name)
     {
         for (int i = 0; i < CurrentItems.Count; ++i)
         {
-            if (name == CurrentItems[i])
+            if (name == CurrentItems[i] && !ItemStatuses[i])
             {
                 return i;
             }

@@ -120,7 +120,11 @@ public class GameTests
         Until(() => Text("ShiftTime") == "8:55", 51);
         Until(() => Text("ShiftTime") != "8:55", 6);
         Assert.Equal("9:00", Text("ShiftTime"));
-        Until(() => Find("GameOverImage") != null, 800);
+        // The player walks into the end of the shift, and stops there.
+        Until(() => Text("ShiftTime") == "20:55", 800);
+        Play("wait 4.5", "hold D");
+        Until(() => Find("GameOverImage") != null, 2);
+        Play("release D");
         Assert.Equal("21:00", Text("ShiftTime"));
         AssertGameOver("Score: 0");
 
