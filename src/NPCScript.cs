@@ -23,10 +23,10 @@ public class NPCScript : MonoBehaviour
         Items = new string[NumberOfItems];
         for (int i = 0; i < NumberOfItems; i++)
         {
-            bool NotAssigned = false;
+            bool Assigned = false;
             // Retries until an unused item is hit. This ends because the count is below the pool
             // used.
-            while (!NotAssigned)
+            while (!Assigned)
             {
                 // The upper bound is exclusive, so any of the five items can be drawn.
                 int j = Random.Next(0, ItemsNoRep.Length);
@@ -34,7 +34,7 @@ public class NPCScript : MonoBehaviour
                 {
                     Items[i] = ItemsNoRep[j].Item1;
                     ItemsNoRep[j].Item2 = true;
-                    NotAssigned = true;
+                    Assigned = true;
                 }
             }
         }
