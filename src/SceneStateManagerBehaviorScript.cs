@@ -75,9 +75,7 @@ public class SceneStateManagerBehaviorScript : MonoBehaviour
 
         Debug.Log(GameManagers.Length);
         Debug.Log(GameManagers[0]);
-        GameStateManagerScript newscript = GameManagers[0].GetComponent<GameStateManagerScript>();
-
-        gameStateManagerScript = newscript;
+        gameStateManagerScript = GameManagers[0].GetComponent<GameStateManagerScript>();
 
         CurrentItems = gameStateManagerScript.GetCurrentCustomerItems();
 
